@@ -8,11 +8,15 @@ using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 using GALREVAN.Framework.ApiUtils;
 using GALREVAN.Framework.ApiUtils.Controllers;
-using GALREVAN.Framework.Common.Responses;
+using GALREVAN.Framework.ApiUtils.Responses;
+using GALREVAN.Framework.ApiUtils.Utils;
+using GALREVAN.Framework.Business;
 using GALREVAN.Identity.Business;
+using GALREVAN.Identity.Models.Models;
 
 namespace GALREVAN.UserMng.Navigation.Apis
 {
+    [NonController]
     [ApiVersion("1.0")]
     [ApiController]
     [Route("v{api-version:apiVersion}/navigations")]
@@ -23,7 +27,8 @@ namespace GALREVAN.UserMng.Navigation.Apis
 
         public UserNavigationsController(INavigationService navigationService,
                                            IRightService rightService,
-                                               ILogger<NavigationController> logger) : base(logger)
+                                           IHttpRequestHelper httpRequestHelper,
+                                               ILogger<NavigationController> logger) : base(httpRequestHelper, logger)
         {
             _navigationService = navigationService;
             _rightService = rightService;
@@ -43,8 +48,8 @@ namespace GALREVAN.UserMng.Navigation.Apis
                     UserId = userId,
                     IsSuperUser = false
                 };                
-                var rights = await _rightService.GetRightsOfAnUserAsync(applicationId, undetailedRu);
-                return await _navigationService.GetByRightCodesAsync(applicationId, rights.Select(x => x.Code));
+                var rights = await _rightService.ListRightsOfAnUserAsync(applicationId, undetailedRu);
+                return await _navigationService.ListByRightCodesAsync(applicationId, rights.Select(x => x.Code));
             });
         }    
     }

@@ -3,6 +3,9 @@ using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Http;
+using Microsoft.Extensions.Configuration;
+using GALREVAN.Framework.ApiUtils.Utils;
+using GALREVAN.Identity.Business;
 
 namespace GALREVAN.UserMng.Navigation.Apis
 {
@@ -10,7 +13,13 @@ namespace GALREVAN.UserMng.Navigation.Apis
     {
         public void ConfigureServices(IServiceCollection services)
         {
-
+            services.AddControllers();
+            services.AddApiVersioning();
+            services.AddSingleton<IHttpRequestHelper, HttpRequestHelper>();
+            services.AddSingleton(sp => sp.GetRequiredService<IConfiguration>().Get<IdentityData>());
+            services.AddSingleton<INavigationService, NavigationService>();
+            services.AddSingleton<IRightService, RightService>();
+            services.AddSingleton<IRoleService, RoleService>();
         }
 
         public void Configure(IApplicationBuilder app, IWebHostEnvironment env)
@@ -31,6 +40,7 @@ namespace GALREVAN.UserMng.Navigation.Apis
                 {
                     await context.Response.WriteAsync("Hello World!");
                 });
+                endpoints.MapControllers();
             });
         }
     }

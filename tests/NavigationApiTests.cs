@@ -43,6 +43,7 @@ namespace GALREVAN.UserMng.Navigation.Apis.Tests
             Assert.DoesNotContain(Bob, roles);
             // Alice is in both roles that grant "Users", and is listed once.
             var users = await GetAsync(Entry + "1/users");
+            Assert.Contains(Alice, users);
             Assert.Equal(users.IndexOf(Alice), users.LastIndexOf(Alice));
             Assert.Contains(Bob, users);
         }

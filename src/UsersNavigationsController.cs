@@ -47,7 +47,7 @@ namespace GALREVAN.UserMng.Navigation.Apis
         {
             // ExecuteFunction supplies the calling user and an optional application id, and turns
             // the lambda's result into the response.
-            var funcResult = await ExecuteFunction(async (RequestUser u, System.Guid? appId) =>
+            return await ExecuteFunction(async (RequestUser u, System.Guid? appId) =>
             {
                 // An application id given with the request takes precedence over the caller's own
                 // application.
@@ -60,11 +60,8 @@ namespace GALREVAN.UserMng.Navigation.Apis
 
                 // Navigation entries are matched only by right code, so a user's rights are
                 // reduced to their codes first.
-                var data = await _navigationService.ListByRightCodesAsync(applicationId, rights.Select(x => x.Code));
-                return data;
+                return await _navigationService.ListByRightCodesAsync(applicationId, rights.Select(x => x.Code));
             });
-
-            return funcResult;
         }
 
         #endregion
@@ -76,7 +73,7 @@ namespace GALREVAN.UserMng.Navigation.Apis
         [ProducesResponseType(typeof(ResponseList<BaseUserModel>), 200)]
         public virtual async Task<IActionResult> GetUsersByNavAsync(System.Guid navigationId)
         {
-            var funcResult = await ExecuteFunction(async (RequestUser user, System.Guid? applicationId) =>
+            return await ExecuteFunction(async (RequestUser user, System.Guid? applicationId) =>
             {
                 var appId = applicationId ?? user.ApplicationId;
                 // The entry, its roles and its users are all looked up in the same application id.
@@ -87,12 +84,8 @@ namespace GALREVAN.UserMng.Navigation.Apis
                 // then the members of those roles.
                 var roles = await _rightService.ListRolesByRightsAsync(appId, rightCodes);
 
-                var users = await _roleService.ListUsersInRolesAsync(appId, roles.Select(x => x.Id));
-
-                return users;
+                return await _roleService.ListUsersInRolesAsync(appId, roles.Select(x => x.Id));
             });
-
-            return funcResult;
         }
 
         #endregion

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 using GALREVAN.Framework.ApiUtils.Controllers;
@@ -42,7 +43,7 @@ namespace GALREVAN.UserMng.Navigation.Apis
 
         [HttpGet]
         [Route("/v{api-version:apiVersion}/users/{userId}/navigations")]
-        [ProducesResponseType(typeof(ResponseObject<IList<NavigationModel>>), 200)]
+        [ProducesResponseType(typeof(ResponseObject<IList<NavigationModel>>), StatusCodes.Status200OK)]
         public virtual async Task<IActionResult> GetByUserIdAsync(System.Guid userId)
         {
             // ExecuteFunction supplies the calling user and an optional application id, and turns
@@ -70,7 +71,7 @@ namespace GALREVAN.UserMng.Navigation.Apis
 
         [HttpGet]
         [Route("/v{api-version:apiVersion}/navigations/{navigationId}/users")]
-        [ProducesResponseType(typeof(ResponseList<BaseUserModel>), 200)]
+        [ProducesResponseType(typeof(ResponseList<BaseUserModel>), StatusCodes.Status200OK)]
         public virtual async Task<IActionResult> GetUsersByNavAsync(System.Guid navigationId)
         {
             return await ExecuteFunction(async (RequestUser user, System.Guid? applicationId) =>
